@@ -13,6 +13,7 @@ public class Bullet : MonoBehaviour
     {
         nav = GetComponent<NavMeshAgent>();
         target = GameObject.FindGameObjectWithTag("bag");
+        level = GameObject.Find("GameManager").GetComponent<GameManager>().level;
         //*********ความเร็วของกระสุน
         float move = GameObject.FindGameObjectWithTag("bulletSpawner").GetComponent<BulletSpawner>().bulletSpeed;
         bulletSpeed = nav.speed;
