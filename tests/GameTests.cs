@@ -112,9 +112,12 @@ public class GameTests
     [Fact]
     public void BulletsChaseBagAndOneReachingItEndsGame()
     {
-        Play(1);
-        Do("click SecurityMenu.spawnSG");
-        Do("tap 30 15");
+        Play(2);
+        foreach (var (button, z) in new[] { ("spawnDog", 0), ("spawnPolice", 10), ("spawnSG", 20) })
+        {
+            Do("click SecurityMenu." + button);
+            Do("tap -150 " + z);
+        }
         Do("wait 10");
         float before = Tagged("bullet").Min(b => Vector3.Distance(b.transform.position, At("bag")));
         Do("wait 1");
@@ -122,7 +125,7 @@ public class GameTests
         Assert.Contains("sound: GameOverSound", Printed("wait 10"));
         Assert.True(GameObject.Find("GameOverCanvas").activeSelf);
         Assert.Empty(Tagged("bullet"));
-        Assert.Empty(Tagged("security"));
+        Assert.Empty(Tagged("dog").Concat(Tagged("police")).Concat(Tagged("security")));
         Do("click SecurityMenu.spawnSG");
         Do("tap -10 -10");
         Do("wait 20");
