@@ -27,12 +27,12 @@ public class GameTests
         Do("wait 0.3");
     }
 
-    static string Printed(string command)
+    static string Printed(System.Action act)
     {
         var screen = System.Console.Out;
         var printed = new StringWriter();
         System.Console.SetOut(printed);
-        Do(command);
+        act();
         System.Console.SetOut(screen);
         return printed.ToString();
     }
@@ -122,7 +122,7 @@ public class GameTests
         float before = Tagged("bullet").Min(b => Vector3.Distance(b.transform.position, At("bag")));
         Do("wait 1");
         Assert.True(Tagged("bullet").Min(b => Vector3.Distance(b.transform.position, At("bag"))) < before - 3);
-        Assert.Contains("sound: GameOverSound", Printed("wait 10"));
+        Assert.Contains("sound: GameOverSound", Printed(() => Do("wait 10")));
         Assert.True(GameObject.Find("GameOverCanvas").activeSelf);
         Assert.Empty(Tagged("bullet"));
         Assert.Empty(Tagged("dog").Concat(Tagged("police")).Concat(Tagged("security")));
@@ -166,13 +166,9 @@ public class GameTests
     [Fact]
     public void MenuRequestsAndShowsBannerThroughTheClient()
     {
-        var screen = System.Console.Out;
-        var printed = new StringWriter();
-        System.Console.SetOut(printed);
-        Program.Start();
-        System.Console.SetOut(screen);
-        Assert.Contains("BannerView: ad loaded", printed.ToString());
-        Assert.Contains("ad ca-app-pub-XXXXXXXXXXXXXXXX/XXXXXXXXXX: banner SmartBanner shown at BottomLeft", printed.ToString());
+        string printed = Printed(Program.Start);
+        Assert.Contains("BannerView: ad loaded", printed);
+        Assert.Contains("ad ca-app-pub-XXXXXXXXXXXXXXXX/XXXXXXXXXX: banner SmartBanner shown at BottomLeft", printed);
     }
 
     [Fact]
@@ -182,13 +178,13 @@ public class GameTests
         Play(1);
         foreach (int ads in new[] { 0, 1, 1, 0 })
         {
-            Assert.Equal(ads, Ads(Printed("wait 20")));
+            Assert.Equal(ads, Ads(Printed(() => Do("wait 20"))));
             Do("click GameManager.ResetGame");
             Do("wait 0.05");
             OpenMain();
         }
         Assert.Equal(1, PlayerPrefs.GetInt("SHOWFULLAD", 0));
-        Assert.Equal(1, Ads(Printed("click GameManager.NextLevel")));
+        Assert.Equal(1, Ads(Printed(() => Do("click GameManager.NextLevel"))));
     }
 
     [Fact]
