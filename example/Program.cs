@@ -55,7 +55,7 @@ public static class Program
     static bool Click(string button, string argument)
     {
         var names = button.Split('.');
-        var script = Engine.Objects.Where(g => g.activeSelf).SelectMany(g => g.components).FirstOrDefault(c => c.GetType().Name == names[0]);
+        var script = Engine.Active.SelectMany(g => g.components).FirstOrDefault(c => c.GetType().Name == names[0]);
         var method = names.Length == 2 ? script?.GetType().GetMethod(names[1]) : null;
         var parameters = method?.GetParameters();
         if (parameters == null || parameters.Length != (argument == null ? 0 : 1))
@@ -75,7 +75,7 @@ public static class Program
 
     static string Screen()
     {
-        var shown = Engine.Objects.Where(g => g.activeSelf).ToList();
+        var shown = Engine.Active;
         var camera = Camera.main;
         return string.Join(" | ", new[] { Engine.SceneName + (camera ? " camera " + camera.transform.position : "") }
             .Concat(shown.Where(g => g.GetComponent<Text>() != null).Select(g => g.name + " \"" + g.GetComponent<Text>().text + "\""))
