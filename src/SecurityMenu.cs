@@ -121,17 +121,20 @@ public class SecurityMenu : MonoBehaviour {
     {
         spawnIndex = 1;
         heroCost = 100;
+        blockExclued = false;
     }
 
     public void spawnPolice()
     {
         spawnIndex = 2;
         heroCost = 50;
+        blockExclued = false;
     }
 
     public void spawnSG()
     {
         spawnIndex = 3;
         heroCost = 30;
+        blockExclued = false;
     }
 }
