@@ -4,6 +4,8 @@ using GoogleMobileAds.Api;      // นำเข้าได้จาก Assets/G
 public class AdManager : MonoBehaviour
 {
     string adUnitBanner = "ca-app-pub-XXXXXXXXXXXXXXXX/XXXXXXXXXX"; // ใส่รหัสโฆษณา
+    // Outlives the scene, so that the banner of the last load can be destroyed.
+    static BannerView bannerView;
 
     // Use this for initialization
     void Start()
@@ -11,12 +13,17 @@ public class AdManager : MonoBehaviour
         RequestBanner();
     }
     /// <summary>
-    /// Runs once from Start, so one banner is requested per instance of this object.
+    /// Runs once from Start, so one banner is requested per instance of this object; the previous
+    /// instance's banner is destroyed first.
     /// </summary>
     private void RequestBanner()
     {
+        if (bannerView != null)
+        {
+            bannerView.Destroy();
+        }
         // SmartBanner sizes the ad to the screen width; it is anchored bottom-left.
-        BannerView bannerView = new BannerView(adUnitBanner, AdSize.SmartBanner, AdPosition.BottomLeft); // ตำแหน่งของแบนเนอร์
+        bannerView = new BannerView(adUnitBanner, AdSize.SmartBanner, AdPosition.BottomLeft); // ตำแหน่งของแบนเนอร์
 
         AdRequest request = new AdRequest.Builder().Build();
         bannerView.LoadAd(request);

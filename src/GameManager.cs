@@ -22,7 +22,8 @@ public class GameManager : MonoBehaviour
     int showAdInt;
     string adUnitId = "YOUR_AD_UNIT_ID";
 
-    private InterstitialAd interstitial;
+    // Outlives the scene, so that the interstitial of the last load can be destroyed.
+    private static InterstitialAd interstitial;
     private AdRequest request;
     public AudioClip gameOverSound;
     private AudioSource audio;
@@ -50,6 +51,10 @@ public class GameManager : MonoBehaviour
 
     private void RequestInterstitial()
     {
+        if (interstitial != null)
+        {
+            interstitial.Destroy();
+        }
         // Create an interstitial.
         interstitial = new InterstitialAd(adUnitId);
        

@@ -169,6 +169,9 @@ public class GameTests
         string printed = Printed(Program.Start);
         Assert.Contains("BannerView: ad loaded", printed);
         Assert.Contains("ad ca-app-pub-XXXXXXXXXXXXXXXX/XXXXXXXXXX: banner SmartBanner shown at BottomLeft", printed);
+        OpenMain();
+        Do("click GameManager.ResetGame");
+        Assert.Contains("ad ca-app-pub-XXXXXXXXXXXXXXXX/XXXXXXXXXX: banner destroyed", Printed(() => Do("wait 0.05")));
     }
 
     [Fact]
@@ -181,7 +184,7 @@ public class GameTests
             Assert.Equal(ads, Ads(Printed(() => Do("wait 20"))));
             Do("click GameManager.ResetGame");
             Do("wait 0.05");
-            OpenMain();
+            Assert.Contains("ad YOUR_AD_UNIT_ID: interstitial destroyed", Printed(OpenMain));
         }
         Assert.Equal(1, PlayerPrefs.GetInt("SHOWFULLAD", 0));
         Assert.Equal(1, Ads(Printed(() => Do("click GameManager.NextLevel"))));

@@ -1,5 +1,6 @@
 // Stand-in for the device's ad SDK behind the Android clients that GoogleMobileAdsClientFactory names:
-// it never reaches an ad network. Loading marks the ad loaded; showing prints what would be on screen.
+// it never reaches an ad network. Loading marks the ad loaded; showing prints what would be on screen, and
+// destroying says that the ad is gone.
 using System;
 using GoogleMobileAds.Api;
 using GoogleMobileAds.Common;
@@ -21,6 +22,12 @@ namespace GoogleMobileAds.Android
         {
             loaded = true;
             listener.FireAdLoaded();
+        }
+
+        protected void Destroy(string what)
+        {
+            loaded = false;
+            Print(what + " destroyed");
         }
 
         protected void Print(string what) => Console.WriteLine("ad " + adUnitId + ": " + what);
@@ -48,7 +55,7 @@ namespace GoogleMobileAds.Android
 
         public void HideBannerView() => Print("banner hidden");
 
-        public void DestroyBannerView() => loaded = false;
+        public void DestroyBannerView() => Destroy("banner");
     }
 
     internal class AndroidInterstitialClient : AndroidAdClient, IGoogleMobileAdsInterstitialClient
@@ -68,7 +75,7 @@ namespace GoogleMobileAds.Android
             loaded = false;
         }
 
-        public void DestroyInterstitial() => loaded = false;
+        public void DestroyInterstitial() => Destroy("interstitial");
 
         /// <summary>No purchase is ever offered from an ad here.</summary>
         public void SetInAppPurchaseParams(IInAppPurchaseListener listener, string androidPublicKey) { }

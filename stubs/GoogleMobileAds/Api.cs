@@ -52,6 +52,8 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request) => client.LoadAd(request);
 
         public void Show() => client.ShowBannerView();
+
+        public void Destroy() => client.DestroyBannerView();
     }
 
     public class InterstitialAd : AdEvents
@@ -69,5 +71,7 @@ namespace GoogleMobileAds.Api
         public bool IsLoaded() => client.IsLoaded();
 
         public void Show() => client.ShowInterstitial();
+
+        public void Destroy() => client.DestroyInterstitial();
     }
 }
