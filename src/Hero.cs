@@ -131,7 +131,8 @@ public class Hero : MonoBehaviour
     }
 
     /// <summary>
-    /// Expects objectsWithTag to be non-empty; the first element seeds the search.
+    /// Expects objectsWithTag to be non-empty; the first element seeds the search, and a hidden
+    /// seed gives way to the next element.
     /// </summary>
     Transform GetClosestObject()
     {
@@ -139,7 +140,7 @@ public class Hero : MonoBehaviour
 
         foreach (GameObject obj in objectsWithTag)
         {
-            if (!retObj)
+            if (!retObj || retObj.name == nameHiddenBullet)
                 retObj = obj;
             // Using <= means that among equal distances the later object wins.
             if (Vector3.Distance(priorityPos.transform.position, obj.transform.position) <= Vector3.Distance(priorityPos.transform.position, retObj.transform.position) && nameHiddenBullet != obj.name)

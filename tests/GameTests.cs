@@ -272,6 +272,19 @@ public class GameTests
         Assert.True(At("duterte").x > -30);
     }
 
+    [Fact]
+    public void UnitPassesOverHiddenBulletFoundFirst()
+    {
+        Play(1);
+        GameObject.FindGameObjectWithTag("securityManager").GetComponent<SecurityMenu>().Hero[1].GetComponent<Hero>().nameHiddenBullet = "Bullet_1(Clone)";
+        Do("click SecurityMenu.spawnDog");
+        Do("tap -30 -15");
+        Shoot(0, -33, -15);
+        Shoot(1, -30, 20);
+        Do("wait 0.05");
+        Assert.True(At("dog").z > -15);
+    }
+
     [Theory]
     [InlineData(0, false, 2)]
     [InlineData(1, false, 5)]
