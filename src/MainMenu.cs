@@ -27,7 +27,7 @@ public class MainMenu : MonoBehaviour
         StartCoroutine(DisplayLoadingScreen("main"));
     }
 
-    System.Collections.IEnumerator DisplayLoadingScreen(string level)
+    IEnumerator DisplayLoadingScreen(string level)
     {
         GameObject.Find("LoadingCanvas").GetComponent<Canvas>().enabled = true;
         // The Application loads the Scene in the background at the same time as the current Scene.
@@ -38,7 +38,7 @@ public class MainMenu : MonoBehaviour
         {
             progress = (int)(async.progress * 100);
             loadingText.text = "Loading Bullets " + progress + "%...";
-            float progressScale = async.progress * 1f;
+            float progressScale = async.progress;
             progressBar.transform.localScale = new Vector3(progressScale, progressBar.transform.localScale.y, progressBar.transform.localScale.z);
             yield return null;
         }
