@@ -64,7 +64,7 @@ public class SecurityMenu : MonoBehaviour {
                     else if (hit.transform.gameObject.tag == "block" && spawnIndex >= 0)
                     {
                         DisplayInfo(true);
-                        UserInfo.GetComponent<Text>().text = Hero[spawnIndex].name + " can't be Assigned";
+                        UserInfo.text = Hero[spawnIndex].name + " can't be Assigned";
                         infoTime = 2;
                     }
                 }
@@ -76,7 +76,7 @@ public class SecurityMenu : MonoBehaviour {
         infoTime -= Time.deltaTime;
         if (infoTime <= 0)
         {
-            UserInfo.GetComponent<Text>().text = string.Empty;
+            UserInfo.text = string.Empty;
             DisplayInfo(false);
 
         }
@@ -102,7 +102,7 @@ public class SecurityMenu : MonoBehaviour {
         {
 
             DisplayInfo(true);
-            UserInfo.GetComponent<Text>().text = "Not enough Coin";
+            UserInfo.text = "Not enough Coin";
             infoTime = 2;
         }
     }
