@@ -45,13 +45,13 @@ public class Hero : MonoBehaviour
         {
             // Targets are ranked from priorityPos, but the range check uses this unit's own
             // position.
-            Vector3 closestObjPos = GetClosestObject().transform.position;
+            Vector3 closestObjPos = GetClosestObject().position;
             if (useMaxDis)
             {
                 // Outside its range a unit returns to where it was placed instead of pursuing.
                 if (Vector3.Distance(transform.position, closestObjPos) <= maxDis)
                 {
-                    nav.SetDestination(GetClosestObject().transform.position);
+                    nav.SetDestination(GetClosestObject().position);
                 }
                 else
                 {
@@ -60,7 +60,7 @@ public class Hero : MonoBehaviour
             }
             else
             {
-                nav.SetDestination(GetClosestObject().transform.position);
+                nav.SetDestination(GetClosestObject().position);
             }
         }
         else
@@ -143,7 +143,7 @@ public class Hero : MonoBehaviour
             if (!retObj || retObj.name == nameHiddenBullet)
                 retObj = obj;
             // Using <= means that among equal distances the later object wins.
-            if (Vector3.Distance(priorityPos.transform.position, obj.transform.position) <= Vector3.Distance(priorityPos.transform.position, retObj.transform.position) && nameHiddenBullet != obj.name)
+            if (Vector3.Distance(priorityPos.position, obj.transform.position) <= Vector3.Distance(priorityPos.position, retObj.transform.position) && nameHiddenBullet != obj.name)
             {
                 retObj = obj;
             }
